@@ -79,7 +79,7 @@ namespace BrasaZo
         {
             base.OnBackButtonPressed();
 
-            // Both branches return true, so the press is always reported as handled.
+            // With no page to go back to, the press goes to the base page, so the app can be left.
             if (myWebView.CanGoBack)
             {
                 myWebView.GoBack();
@@ -87,8 +87,7 @@ namespace BrasaZo
             }
             else
             {
-                base.OnBackButtonPressed();
-                return true;
+                return base.OnBackButtonPressed();
             }
         }
 
@@ -138,7 +137,7 @@ namespace BrasaZo
             }
             else if (Device.RuntimePlatform == "Android")
             {
-                Launcher.OpenAsync(url);
+                await Launcher.OpenAsync(url);
             }
         }
 

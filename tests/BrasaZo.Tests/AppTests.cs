@@ -69,10 +69,10 @@ namespace BrasaZo.Tests
         }
 
         [Fact]
-        public void BackGoesThroughTheHistoryAndStaysOnTheFirstPage()
+        public void BackGoesThroughTheHistoryAndLeavesTheAppOnTheFirstPage()
         {
             var output = Run("y\ntap https://portal.example/connexion.php\nback\nback\nback\n");
-            Assert.Equal(new[] { "loaded https://portal.example/index.php", "screen: web page", "screen: web page", "screen: web page", "" }, output[^5..]);
+            Assert.Equal(new[] { "loaded https://portal.example/connexion.php", "screen: web page", "loaded https://portal.example/index.php", "screen: web page", "" }, output[^5..]);
         }
     }
 }
