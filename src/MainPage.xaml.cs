@@ -131,11 +131,11 @@ namespace BrasaZo
         public async Task OpenExternalLink(string url)
         {
             // On platforms other than iOS and Android, nothing is opened.
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 Device.OpenUri(new Uri(url));
             }
-            else if (Device.RuntimePlatform == "Android")
+            else if (Device.RuntimePlatform == Device.Android)
             {
                 await Launcher.OpenAsync(url);
             }
