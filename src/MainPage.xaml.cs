@@ -57,9 +57,7 @@ namespace BrasaZo
                 if (status != PermissionStatus.Granted)
                 {
                     await Permissions.RequestAsync<Permissions.LocationWhenInUse>();
-                    return;
                 }
-                return;
             }
             catch (Exception error)
             {
